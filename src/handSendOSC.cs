@@ -31,8 +31,8 @@ public class handSendOSC : MonoBehaviour {
 			control = handControlerLeap.GetComponent<HandController>();
 			leapBin = handControlerLeap.GetComponent("LeapBinToText") as LeapBinToText;
 			oscReference = handControlerLeap.GetComponent<OSC>();
-			// These arrays are fetched again every frame in Update, so toggles made here are
-			// replaced by leapBin's copy.
+			// These are leapBin's own arrays, fetched again every frame in Update, so toggles made
+			// here change what is sent.
 			handRight = leapBin.getRightFingers();
 			oscHandler = handControlerLeap.GetComponent("OSCHand") as OSCHand;
 			handLeft = leapBin.getLeftFingers();
