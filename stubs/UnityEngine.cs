@@ -112,7 +112,7 @@ namespace UnityEngine
 	{
 		public GameObject gameObject;
 
-		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
+		public override string name { get { return gameObject.name; } }
 
 		public Transform transform { get { return gameObject.transform; } }
 
@@ -137,15 +137,8 @@ namespace UnityEngine
 			get { return parentTransform; }
 			set
 			{
-				if (parentTransform != null)
-				{
-					parentTransform.children.Remove(this);
-				}
 				parentTransform = value;
-				if (value != null)
-				{
-					value.children.Add(this);
-				}
+				value.children.Add(this);
 			}
 		}
 
