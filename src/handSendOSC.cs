@@ -82,6 +82,7 @@ public class handSendOSC : MonoBehaviour {
 			string slash = "/";
 			string fingerPos = string.Empty;
 			string address = string.Empty;
+			alvizoFinger = alvizoHands[i].Fingers;
 			
 			if(hands.Length>0){
 				
@@ -202,8 +203,6 @@ public class handSendOSC : MonoBehaviour {
 						jointName += "_cmc";
 					}
 					else if(dedos==4){
-						// alvizoFinger holds all fingers in the frame, not just this hand's, so
-						// nunDedos indexes the frame-wide list.
 						posvetor = alvizoFinger[nunDedos].StabilizedTipPosition.ToUnity();//dedo tip position
 						jointName += "_tip";
 						tipPosition=true;
@@ -217,6 +216,7 @@ public class handSendOSC : MonoBehaviour {
 
 						if(leapBin.getScale()==false){
 						//ADICIONA OS VALORES AO VETOR DE VALUES
+						values.Clear();
 						values.Add((float)posvetor.x);
 						values.Add((float)posvetor.y);
 						values.Add((float)posvetor.z);
@@ -255,9 +255,6 @@ public class handSendOSC : MonoBehaviour {
 
 			handRight = leapBin.getRightFingers();
 			handLeft = leapBin.getLeftFingers();
-			// Both lists come from the same frame so hand and finger indices match within this
-			// update.
-			alvizoFinger = control.GetFrame().Fingers;//Obtem todos os dedos
 			alvizoHands = control.GetFrame().Hands;//Obtem as mãos
 
 			string handString = string.Empty;

@@ -40,13 +40,13 @@ public class leapState : MonoBehaviour
 
 		getCount = GameObject.FindGameObjectsWithTag("hands");
 		
-		// Only the first hand found stops the animation, and only that instance keeps control, so
-		// only it can resume it later.
+		// Every hand keeps control, so whichever leaves last can resume it; only the first one
+		// found stops the animation.
+		control = HandControl.GetComponent<PlayIt>();
 		if(getCount.Length==1)
 		{
 			Debug.Log (" LeapState = Stop the Animation" );
 
-			control = HandControl.GetComponent<PlayIt>();
 			control.StopMe ();
 			
 		}
@@ -68,7 +68,7 @@ public class leapState : MonoBehaviour
 		{
 			Debug.Log (" LeapState = Play animation" );
 
-			RecordingControls recordingControl = this.GetComponent<RecordingControls>();
+			RecordingControls recordingControl = GameObject.FindGameObjectWithTag("leapController").GetComponent<RecordingControls>();
 			
 			if( recordingControl!= null)
 			{

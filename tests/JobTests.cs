@@ -112,24 +112,29 @@ public class JobTests : IDisposable
 	[Fact]
 	public void HandsAreSentAsOscForTheSwitchesThatAreOn()
 	{
-		AddHand(true);
-		AddHand(false);
+		AddHand(true).Fingers[0].bones[3].Direction = new Vector(0, 0, -1);
+		AddHand(false).Fingers[0].StabilizedTipPosition = new Vector(4, 5, 6);
 		Clone(true);
 		Clone(false);
 		settings.leftFingers[0] = true;
 		settings.leftFingers[27] = true;
+		settings.leftFingers[5] = true;
 		settings.leftFingers[6] = true;
 		settings.leftFingers[7] = true;
 		settings.rightFingers[1] = true;
+		settings.rightFingers[6] = true;
 
 		Dictionary<string, float[]> messages = Frame();
 
 		Assert.Equal(new float[] { 200, 300, 0 }, messages["/HandLeft/PalmPosition"]);
 		Assert.Equal(new float[] { 0.5f }, messages["/HandLeft/Pinch"]);
+		// Each joint carries its own three values, from its own hand.
+		Assert.Equal(new float[] { 0, 0, -1 }, messages["/HandLeft/Finger0_dip"]);
 		Assert.Equal(new float[] { 1, 2, 3 }, messages["/HandLeft/Finger0_tip"]);
+		Assert.Equal(new float[] { 4, 5, 6 }, messages["/HandRight/Finger0_tip"]);
 		Assert.Equal(3, messages["/HandRight/PalmOrientation"].Length);
 		// Finger1_cmc is switched on but its vector is zero.
-		Assert.Equal(4, messages.Count);
+		Assert.Equal(6, messages.Count);
 	}
 
 	[Fact]
@@ -185,18 +190,24 @@ public class JobTests : IDisposable
 		Assert.True(arm.enabled);
 	}
 
-	[Fact]
-	public void FirstHandStopsTheAnimationAndTheLastOnePlaysIt()
+	[Theory]
+	[InlineData(false, true)]
+	[InlineData(true, false)]
+	public void FirstHandStopsTheAnimationAndTheLastOnePlaysItUnlessExperiment(bool experiment, bool plays)
 	{
+		if (experiment)
+		{
+			controller.AddComponent<RecordingControls>().experiment = true;
+		}
 		Animation animation = controller.GetComponent<Animation>();
 		GameObject left = Clone(true);
 		GameObject right = Clone(false);
 		Assert.False(animation.isPlaying);
 
-		UnityEngine.Object.Destroy(right);
-		Assert.False(animation.isPlaying);
 		UnityEngine.Object.Destroy(left);
-		Assert.True(animation.isPlaying);
+		Assert.False(animation.isPlaying);
+		UnityEngine.Object.Destroy(right);
+		Assert.Equal(plays, animation.isPlaying);
 	}
 
 	[Theory]
