@@ -9,6 +9,7 @@ public class UserName : MonoBehaviour
 	{
 		public string userName;
 		private int levelLoad;
+		private string answer = string.Empty;
 
 		private void Awake()
 		{
@@ -35,9 +36,14 @@ public class UserName : MonoBehaviour
 			System.TimeSpan t = System.TimeSpan.FromSeconds( columns );
 			// Only the seconds and milliseconds parts are kept; minutes and above are dropped.
 			// Example: 3.1516 s gives "03:151".
-			string answer = string.Format("{0:D2}:{1:D3}", t.Seconds,  t.Milliseconds);
-			GUI.Label (new Rect (Screen.width / 2 - 30, 14, 250, 100), answer);
+			answer = string.Format("{0:D2}:{1:D3}", t.Seconds,  t.Milliseconds);
 			print("time = " + answer);
+		}
+
+		// GUI functions may only be called here; the label shows the last time that operation gave.
+		void OnGUI()
+		{
+			GUI.Label (new Rect (Screen.width / 2 - 30, 14, 250, 100), answer);
 		}
 
 		void Update()

@@ -97,7 +97,11 @@ public class timmer : MonoBehaviour
 				textMessage.enabled = true;
 			}
 
-			textMessage.text= timerFormatted;
+			// Only while counting, so the text that Update clears at a stop stays clear.
+			if(timeStarted)
+			{
+				textMessage.text= timerFormatted;
+			}
 
 		}
 		else

@@ -268,13 +268,18 @@ public class JobTests : IDisposable
 		clock.SendMessage("Update");
 		Input.keyDown = null;
 		Assert.True(timer.camera.isOrthoGraphic);
+		clock.SendMessage("Update");
+		clock.SendMessage("Update");
+		clock.SendMessage("OnGUI");
+		Assert.Equal("0:01", timer.textMessage.text);
 		for (int frame = 0; frame < 8; frame++)
 		{
 			clock.SendMessage("Update");
 		}
 		clock.SendMessage("OnGUI");
 
-		Assert.Equal("0:02", timer.textMessage.text);
+		// Stopped at 0:02: the text is cleared.
+		Assert.Equal("", timer.textMessage.text);
 		Assert.False(timer.camera.isOrthoGraphic);
 	}
 
@@ -302,6 +307,8 @@ public class JobTests : IDisposable
 		Text field = userName.gameObject.AddComponent<Text>();
 		field.text = "3.1516";
 		Assert.Contains("time = 03:151", Output(() => userName.operation(field)));
+		// The label is drawn in OnGUI, the only place where Unity allows GUI calls.
+		Assert.Equal("03:151", Output(() => userName.gameObject.SendMessage("OnGUI")).Trim());
 
 		field.text = "";
 		Assert.Throws<FormatException>(() => userName.operation(field));
