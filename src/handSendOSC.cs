@@ -13,8 +13,8 @@ public class handSendOSC : MonoBehaviour {
 	/// </summary>
 	bool[] handLeft = new bool[27];
 	bool[] handRight = new bool[27];
-	FingerList alvizoFinger;
-	HandList alvizoHands;
+	FingerList leapFingers;
+	HandList leapHands;
 	bool process = true;
 	HandController control;
 	LeapBinToText leapBin;
@@ -82,18 +82,18 @@ public class handSendOSC : MonoBehaviour {
 			string slash = "/";
 			string fingerPos = string.Empty;
 			string address = string.Empty;
-			alvizoFinger = alvizoHands[i].Fingers;
+			leapFingers = leapHands[i].Fingers;
 			
 			if(hands.Length>0){
 				
-				OscMessage msgRhand = new OscMessage();
+				OscMessage message = new OscMessage();
 				ArrayList values = new ArrayList();
 
 				if(hands[0]==true){
 					//PALMPOSITION OF HAND
 					fingerPos = handString  + "/PalmPosition";
 					// getScale false sends raw values, true sends values normalized by mapValues.
-					Vector3 palmPosition = alvizoHands[i].PalmPosition.ToUnity(); //GET VECTOR OF POSITION Palm
+					Vector3 palmPosition = leapHands[i].PalmPosition.ToUnity(); //GET VECTOR OF POSITION Palm
 					if(leapBin.getScale()==false){
 						Debug.Log("Scaled TRUE = ");
 						values.Add(palmPosition.x);
@@ -106,9 +106,9 @@ public class handSendOSC : MonoBehaviour {
 					}
 
 					//ENVIO PARA O OSC
-					msgRhand.address = fingerPos;
-					msgRhand.values = values;
-					oscReference.Send(msgRhand);
+					message.address = fingerPos;
+					message.values = values;
+					oscReference.Send(message);
 				}
 
 				if(hands[1]==true){
@@ -122,11 +122,11 @@ public class handSendOSC : MonoBehaviour {
 					// roll, yaw, pitch.
 					if(leapBin.getRotation()==true){
 						//INVERTED AXIS
-						palmOrientation = new Vector3(alvizoHands[i].Direction.Pitch,alvizoHands[i].Direction.Yaw,alvizoHands[i].PalmNormal.Roll);
+						palmOrientation = new Vector3(leapHands[i].Direction.Pitch,leapHands[i].Direction.Yaw,leapHands[i].PalmNormal.Roll);
 					}
 					else
 					{
-						palmOrientation = new Vector3(alvizoHands[i].PalmNormal.Roll,alvizoHands[i].Direction.Yaw,alvizoHands[i].Direction.Pitch);//rotation normal by default
+						palmOrientation = new Vector3(leapHands[i].PalmNormal.Roll,leapHands[i].Direction.Yaw,leapHands[i].Direction.Pitch);//rotation normal by default
 					}
 					
 					if(leapBin.getScale()==false){
@@ -140,20 +140,20 @@ public class handSendOSC : MonoBehaviour {
 					}
 
 					//ENVIO PARA O OSC
-					msgRhand.address = fingerPos;
-					msgRhand.values = values;
-					oscReference.Send(msgRhand);
+					message.address = fingerPos;
+					message.values = values;
+					oscReference.Send(message);
 				}
 				
 					values.Clear();
 
 						if(hands[27]==true){
 						//PINCH UNIT-INTERVAL; 0.0 NOT PINCHED, 1.0 FULLY PINCHED
-						values.Add(alvizoHands[i].PinchStrength);
+						values.Add(leapHands[i].PinchStrength);
 						fingerPos = handString  + "/Pinch";
-						msgRhand.address = fingerPos;
-						msgRhand.values = values;
-						oscReference.Send(msgRhand);
+						message.address = fingerPos;
+						message.values = values;
+						oscReference.Send(message);
 						values.Clear();
 					}
 				
@@ -187,23 +187,23 @@ public class handSendOSC : MonoBehaviour {
 					if(dedos==3){
 						// Bones send unit direction vectors; only the tip sends a position, which
 						// changes how it is normalized.
-						posvetor = (alvizoFinger[nunDedos].Bone(Bone.BoneType.TYPE_DISTAL).Direction).ToUnity();
+						posvetor = (leapFingers[nunDedos].Bone(Bone.BoneType.TYPE_DISTAL).Direction).ToUnity();
 						jointName += "_dip";
 					}
 					else if(dedos == 2){
-						posvetor = (alvizoFinger[nunDedos].Bone(Bone.BoneType.TYPE_INTERMEDIATE).Direction).ToUnity();
+						posvetor = (leapFingers[nunDedos].Bone(Bone.BoneType.TYPE_INTERMEDIATE).Direction).ToUnity();
 						jointName += "_ip";
 					}
 					else if(dedos==1){
-						posvetor = (alvizoFinger[nunDedos].Bone(Bone.BoneType.TYPE_PROXIMAL).Direction).ToUnity();
+						posvetor = (leapFingers[nunDedos].Bone(Bone.BoneType.TYPE_PROXIMAL).Direction).ToUnity();
 						jointName += "_pip";
 					}
 					else if(dedos==0){
-						posvetor = (alvizoFinger[nunDedos].Bone(Bone.BoneType.TYPE_METACARPAL).Direction).ToUnity();
+						posvetor = (leapFingers[nunDedos].Bone(Bone.BoneType.TYPE_METACARPAL).Direction).ToUnity();
 						jointName += "_cmc";
 					}
 					else if(dedos==4){
-						posvetor = alvizoFinger[nunDedos].StabilizedTipPosition.ToUnity();//dedo tip position
+						posvetor = leapFingers[nunDedos].StabilizedTipPosition.ToUnity();//dedo tip position
 						jointName += "_tip";
 						tipPosition=true;
 					}
@@ -230,9 +230,9 @@ public class handSendOSC : MonoBehaviour {
 
 						}
 						//GERA A MENSAGEM A ENVIAR VIA OSC
-						msgRhand.address = address;
-						msgRhand.values = values;
-						oscReference.Send(msgRhand);
+						message.address = address;
+						message.values = values;
+						oscReference.Send(message);
 					}
 
 				}
@@ -255,7 +255,7 @@ public class handSendOSC : MonoBehaviour {
 
 			handRight = leapBin.getRightFingers();
 			handLeft = leapBin.getLeftFingers();
-			alvizoHands = control.GetFrame().Hands;//Obtem as mãos
+			leapHands = control.GetFrame().Hands;//Obtem as mãos
 
 			string handString = string.Empty;
 
@@ -280,16 +280,16 @@ public class handSendOSC : MonoBehaviour {
 				}
 			}
 
-			for(int j = 0; j < alvizoHands.Count;j++)
+			for(int j = 0; j < leapHands.Count;j++)
 			{
 				 // Instance names decide which side a clone serves; renaming the prefab stops all
 				 // sending for it.
-				 if(this.name == "PepperBaseFullLeftHand_OSC(Clone)" && alvizoHands[j].IsLeft==true){
+				 if(this.name == "PepperBaseFullLeftHand_OSC(Clone)" && leapHands[j].IsLeft==true){
 					bool[] handLeftTemp = leapBin.getLeftFingers();
 					handString = "/HandLeft";
 					processEvent(j,handLeftTemp,handString);
 				}
-				else if( this.name == "PepperBaseFullRightHand_OSC(Clone)" && alvizoHands[j].IsLeft==false){
+				else if( this.name == "PepperBaseFullRightHand_OSC(Clone)" && leapHands[j].IsLeft==false){
 					bool[] handRightTemp = leapBin.getRightFingers();
 					handString = "/HandRight";
 					processEvent(j,handRightTemp,handString);
