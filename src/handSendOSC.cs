@@ -29,12 +29,12 @@ public class handSendOSC : MonoBehaviour {
 		{
 			GameObject handControlerLeap = GameObject.Find("HandController");
 			control = handControlerLeap.GetComponent<HandController>();
-			leapBin = handControlerLeap.GetComponent("LeapBinToText") as LeapBinToText;
+			leapBin = handControlerLeap.GetComponent<LeapBinToText>();
 			oscReference = handControlerLeap.GetComponent<OSC>();
 			// These are leapBin's own arrays, fetched again every frame in Update, so toggles made
 			// here change what is sent.
 			handRight = leapBin.getRightFingers();
-			oscHandler = handControlerLeap.GetComponent("OSCHand") as OSCHand;
+			oscHandler = handControlerLeap.GetComponent<OSCHand>();
 			handLeft = leapBin.getLeftFingers();
 			handyDraw = leapBin.getHandDraw();
 
@@ -163,7 +163,6 @@ public class handSendOSC : MonoBehaviour {
 				int dedos 	= 	0;
 				int nunDedos 	= 	0;
 				string jointName 		= 	string.Empty;
-				string finger		=	string.Empty;
 				
 				//PROCEDE À DETEÇÃO DE MOVIMENTO E COLOCAÇÃO DOS DADOS NO ARRAY.
 				for(int jj=2;jj<27;jj++)
@@ -217,9 +216,9 @@ public class handSendOSC : MonoBehaviour {
 						if(leapBin.getScale()==false){
 						//ADICIONA OS VALORES AO VETOR DE VALUES
 						values.Clear();
-						values.Add((float)posvetor.x);
-						values.Add((float)posvetor.y);
-						values.Add((float)posvetor.z);
+						values.Add(posvetor.x);
+						values.Add(posvetor.y);
+						values.Add(posvetor.z);
 					}
 						else
 						{
@@ -285,14 +284,12 @@ public class handSendOSC : MonoBehaviour {
 				 // Instance names decide which side a clone serves; renaming the prefab stops all
 				 // sending for it.
 				 if(this.name == "PepperBaseFullLeftHand_OSC(Clone)" && leapHands[j].IsLeft==true){
-					bool[] handLeftTemp = leapBin.getLeftFingers();
 					handString = "/HandLeft";
-					processEvent(j,handLeftTemp,handString);
+					processEvent(j,leapBin.getLeftFingers(),handString);
 				}
 				else if( this.name == "PepperBaseFullRightHand_OSC(Clone)" && leapHands[j].IsLeft==false){
-					bool[] handRightTemp = leapBin.getRightFingers();
 					handString = "/HandRight";
-					processEvent(j,handRightTemp,handString);
+					processEvent(j,leapBin.getRightFingers(),handString);
 				}
 			}
 			}

@@ -30,10 +30,6 @@ public class savePosition : MonoBehaviour
 
 	void Start ()
 	{
-		float id =0;
-
-		float percentOfID = 0.1F;
-
 		fileManager=GameObject.Find ("_FileFinder");
 	}
 	public void nameFile(bool state )
@@ -90,8 +86,6 @@ public class savePosition : MonoBehaviour
 		Leap.Frame frame = controller.GetFrame();
 		
 		Leap.HandList all = frame.Hands;
-
-		Leap.FingerList fingers = frame.Fingers;
 
 		// Append mode; the file is reopened and closed on every call.
 		StreamWriter writer = new StreamWriter(FILE_NAME,true);

@@ -90,21 +90,5 @@ namespace Leap
 	{
 		public long Timestamp;
 		public HandList Hands = new HandList();
-
-		/// <summary>
-		/// The fingers of all the hands, in hand order.
-		/// </summary>
-		public FingerList Fingers
-		{
-			get
-			{
-				FingerList fingers = new FingerList();
-				foreach (Hand hand in Hands)
-				{
-					fingers.AddRange(hand.Fingers);
-				}
-				return fingers;
-			}
-		}
 	}
 }

@@ -67,11 +67,6 @@ namespace UnityEngine
 			return null;
 		}
 
-		public Component GetComponent(string type)
-		{
-			return components.Find(component => component.GetType().Name == type);
-		}
-
 		public void SetActive(bool value)
 		{
 			activeSelf = value;
@@ -119,11 +114,6 @@ namespace UnityEngine
 		public T GetComponent<T>() where T : Component
 		{
 			return gameObject.GetComponent<T>();
-		}
-
-		public Component GetComponent(string type)
-		{
-			return gameObject.GetComponent(type);
 		}
 	}
 
