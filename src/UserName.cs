@@ -32,8 +32,8 @@ public class UserName : MonoBehaviour
 	public void operation(Text name)
 		{
 			// float.Parse throws on text that is not a number, including an empty field.
-			float columns = float.Parse (name.text);
-			System.TimeSpan t = System.TimeSpan.FromSeconds( columns );
+			float seconds = float.Parse (name.text);
+			System.TimeSpan t = System.TimeSpan.FromSeconds( seconds );
 			// Only the seconds and milliseconds parts are kept; minutes and above are dropped.
 			// Example: 3.1516 s gives "03:151".
 			answer = string.Format("{0:D2}:{1:D3}", t.Seconds,  t.Milliseconds);
@@ -56,10 +56,10 @@ public class UserName : MonoBehaviour
 			}
 			if(levelLoad==1)
 			{
-				GameObject goV = GameObject.Find("PlayerField");
-				if (goV != null)
+				GameObject playerField = GameObject.Find("PlayerField");
+				if (playerField != null)
 				{
-					Text textComp = goV.GetComponent<Text>();
+					Text textComp = playerField.GetComponent<Text>();
 					textComp.text = userName;
 					GameObject controller = GameObject.FindGameObjectWithTag("leapController");
                  if (controller != null)
