@@ -12,14 +12,14 @@ using Xunit;
 // The engine stand-in's scene is static, so the tests run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public class JobTests : IDisposable
+public class ScriptTests : IDisposable
 {
 	UdpClient listener = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0));
 	GameObject controller;
 	HandController handController;
 	LeapBinToText settings;
 
-	public JobTests()
+	public ScriptTests()
 	{
 		GameObject.scene.Clear();
 		Input.keyDown = null;
